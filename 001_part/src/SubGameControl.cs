@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Advertisements;
 using UnityEngine.SceneManagement;
 
 /// <summary>
@@ -26,7 +25,7 @@ public class SubGameControl : MonoBehaviour {
     }
     public RunState runState = RunState.Ready;
 
-    public DCAction<RunState> OnRunStateChange = null;
+    public DCAction<RunState> OnRunStateChange = new DCAction<RunState>();
     /// <summary>
     /// This is the same parameter GameGo sets by name; the hash is cached once for per-frame use.
     /// </summary>
@@ -896,7 +895,7 @@ public class SubGameControl : MonoBehaviour {
         ();
         rewardDlg.Init (
                         Localization.Get("goldReward"),
-            DataClass.Instance.GetSelectedSeasonStatic ().firstGoldBucksReward,
+            GameData.GetCurrentSeasonStatic ().firstGoldBucksReward,
             0);
     }
 
@@ -1087,7 +1086,7 @@ public class SubGameControl : MonoBehaviour {
             if(TurnAccelIndicator.Instance != null) {
                 TurnAccelIndicator.Instance.PopFx();
             }
-            DCUtility.SoundPopAtOrigin("start", false);
+            DCUtility.soundPopAtOrigin("start", false);
         }
     }
     
@@ -1110,7 +1109,7 @@ public class SubGameControl : MonoBehaviour {
         PoolManagerUtility.Spawn(string.Empty, PrefabProvider.Instance.GetPrefabObject("ptc-getBlock"), block.transform.position, Quaternion.identity, null);
 
         // Random.Range with int bounds excludes the maximum, so this picks collision1..collision3.
-        DCUtility.SoundPopAtOrigin("collision" + UnityEngine.Random.Range(1, 4), false);
+        DCUtility.soundPopAtOrigin("collision" + UnityEngine.Random.Range(1, 4), false);
 
         // Hits less than 1 s apart still spawn the particle and sound but cost no heart.
         // lastBlockHit starts at 0, so hits before 1 s of game time cost nothing.
@@ -1132,7 +1131,7 @@ public class SubGameControl : MonoBehaviour {
 
     public void SledHitCoin(GameObject coin) {
         PoolManagerUtility.Spawn(string.Empty, PrefabProvider.Instance.GetPrefabObject("ptc-getCoin"), coin.transform.position, Quaternion.identity, null);
-        DCUtility.SoundPopAtOrigin("newRecord", false);
+        DCUtility.soundPopAtOrigin("newRecord", false);
         
         Destroy(coin);
         GameData.BonusCoin++;

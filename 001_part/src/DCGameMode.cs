@@ -1,0 +1,5 @@
+public enum DCGameMode {
+    Bobsleigh,
+    Luge,
+    Skeleton
+}

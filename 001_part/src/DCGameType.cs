@@ -1,0 +1,6 @@
+public enum DCGameType {
+    Single,
+    VS,
+    ChampionCup,
+    Bonus
+}
