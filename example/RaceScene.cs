@@ -84,7 +84,7 @@ public class RaceScene {
         foreach(float heat in new[] { 26f, 31f, 36f }) {
             GameData.currentTrackHeatData.records.Add(new TrackHeatRecord { name = "rival " + heat, times = { heat, heat, heat } });
         }
-        GameData.championCupTopTime = new List<float> { 26f * 3f };
+        GameData.championCupTopTime = new List<float> { 26f };
     }
 
     void SelectInMenu (DCGameMode mode, int stage) {
