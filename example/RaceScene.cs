@@ -73,6 +73,12 @@ public class RaceScene {
         controlObj.SetActive(true);
         if(kind == Kind.VR) BuildVR();
         WireFsm();
+
+        RenderOrder decal = Add<RenderOrder>("trackDecal", null, false);
+        decal.render = decal.gameObject.AddComponent<Renderer>();
+        decal.order = 5;
+        decal.gameObject.SetActive(true);
+        Print("render order: " + decal.render.sortingOrder);
     }
 
     /// <summary>
@@ -227,8 +233,9 @@ public class RaceScene {
         fsm.SetState("load");
         while(fsm.ActiveStateName != "done" && Time.time < 300f) Frame();
         if(kind == Kind.VR) Print("goal: " + Texts(vrGoal.GetComponent<VRGoalUI>()));
-        Print(string.Format("time {0:0.00}  medal {1}  pose {2}  bucks {3}  level {4}", GameData.GetGameRecord(), GameData.GetMedalColor(),
-            GameData.currentPlayerModel.GetComponent<Animator>().lastPlayed, DataClass.Instance.userData.bucks, DataClass.Instance.userData.Level));
+        Print(string.Format("time {0:0.00}  medal {1}  pose {2}  bucks {3}  level {4}  sled cam {5}  tree turned {6:0}°", GameData.GetGameRecord(),
+            GameData.GetMedalColor(), GameData.currentPlayerModel.GetComponent<Animator>().lastPlayed, DataClass.Instance.userData.bucks,
+            DataClass.Instance.userData.Level, cams.cam.gameObject.activeSelf, cams.trees[1].localEulerAngles.y));
     }
 
     /// <summary>
@@ -322,7 +329,8 @@ public class RaceScene {
         string line = string.Format("{0,3:0}s {1,-8} {2:0.000} speed {3:0.0}", Time.time, fsm.ActiveStateName, path.percentage, path.currentSpeed);
         if(kind == Kind.VS) line += "  rank " + vs.playerRank;
         if(bonus) line += string.Format("  coins {0} hearts {1}", GameData.BonusCoin, GameData.BonusHeart);
-        if(kind == Kind.VR) line += string.Format("  hud {0} / {1}  steer {2:0.00}  tip {3}", hud.timeText.text, hud.speedText.text, GameData.horAxis, tip.tipTab.selectedTab);
+        if(kind == Kind.VR) line += string.Format("  hud {0} / {1}  steer {2:0.00}  tip {3}  hint {4}", hud.timeText.text, hud.speedText.text, GameData.horAxis,
+            tip.tipTab.selectedTab, TurnAccelIndicator.Instance.anchor.activeSelf);
         Print(line);
     }
 

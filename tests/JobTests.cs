@@ -128,7 +128,7 @@ public class JobTests : GameTest {
     public void VRRunSteersByHeadAndShowsTheGoal () {
         RaceScene scene = Play(RaceScene.Kind.VR);
 
-        Assert.Contains(scene.lines, line => line.Contains("steer -") && line.EndsWith("tip 1"));
+        Assert.Contains(scene.lines, line => line.Contains("steer -") && line.EndsWith("tip 1  hint True"));
         Assert.Contains("curve accel: True", scene.lines);
         float record = GameData.GetGameRecord();
         Assert.Contains(string.Format("goal: Alpine Run | {0}<size=60>.{1:00}sec</size>", (int)record, Mathf.RoundToInt((record - (int)record) * 100)), scene.lines);
