@@ -48,12 +48,12 @@ public class JobTests : GameTest {
     [Fact]
     public void SecondRunShowsSplitsAgainstTheFirst () {
         Play(RaceScene.Kind.Single);
-        RaceScene second = Play(RaceScene.Kind.Single, DCGameMode.Skeleton);
+        RaceScene second = Play(RaceScene.Kind.Single, DCGameMode.Luge);
 
         string[] splits = second.lines.Where(line => line.StartsWith("split")).ToArray();
         Assert.Equal(3, splits.Length);
-        Assert.All(splits, split => Assert.Contains(" +", split));
-        Assert.Contains(Color.red.ToString(), splits[0]);
+        Assert.All(splits, split => Assert.Contains(" -", split));
+        Assert.All(splits, split => Assert.EndsWith(Color.blue.ToString(), split));
     }
 
     [Fact]

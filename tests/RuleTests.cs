@@ -78,8 +78,16 @@ public class RuleTests : GameTest {
         Assert.Equal(0, data.GetNewItemUnlockNum());
         Assert.Equal(new[] { 10 }, Saved.unlockedItems);
 
-        GameData.currentTrackHeatData = new TrackHeatData { records = { new TrackHeatRecord { isPlayer = true, times = { 30f, 30f } } } };
+        GameData.selectedGameType = DCGameType.Bonus;
+        GameData.BonusCoin = 3;
+        Assert.True(data.IsNewRecord());
+        Assert.False(data.IsNewRecord());
+        GameData.selectedGameType = DCGameType.ChampionCup;
+        GameData.currentTrackHeatData = new TrackHeatData { records = { new TrackHeatRecord { isPlayer = true, times = { 30f } } } };
+        Assert.False(data.IsNewRecord());
         Assert.False(data.IsNewChampionBonusReward());
+        Assert.True(data.IsNewRecord());
+        Assert.Equal(29f + 29f + 30f, GameData.currentTrackHeatData.GetPlayerRecord().SumOfTime(3));
         GameData.currentTrackHeatData.GetPlayerRecord().times.Add(30f);
         Assert.True(data.IsNewChampionBonusReward());
         Assert.False(data.IsNewChampionBonusReward());
