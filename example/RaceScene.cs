@@ -34,6 +34,8 @@ public class RaceScene {
     PrefabProvider prefabs;
     int gate, block, coin, lastTap = -1;
     float goalTime;
+    bool paused;
+    bool bonus { get { return kind == Kind.Bonus; } }
 
     public RaceScene (Kind kind, DCGameMode mode, int stage = 0) {
         this.kind = kind;
@@ -251,16 +253,13 @@ public class RaceScene {
             Curve(ptg);
             if(bonus && block < BlockPtg.Length && ptg >= BlockPtg[block]) control.SledHitBlock(Obj("block" + block++));
             if(bonus && coin < CoinPtg.Length && ptg >= CoinPtg[coin]) control.SledHitCoin(Obj("coin" + coin++));
-            if(kind == Kind.Single && gate == 1 && ui.GetObject("inGamePause").activeSelf == false && !paused) LeaveAndResume();
+            if(kind == Kind.Single && gate == 1 && !paused) LeaveAndResume();
             if(kind == Kind.VR && gate == 1 && !paused) { paused = true; hud.gameObject.SendMessage("BackEvent"); Print("back key: pause " + ui.GetObject("inGamePause").activeSelf); hud.gameObject.SendMessage("BackEvent"); }
         }
         if(state == "goal" && Time.time > goalTime + 3f) fsm.SendEvent("END");
         if(uiAnchor.transform.childCount > 0) CloseDialog(uiAnchor.transform.GetChild(0).GetComponent<DCDialog>());
         if((int)Time.time != (int)(Time.time - FrameTime)) Status();
     }
-
-    bool bonus { get { return kind == Kind.Bonus; } }
-    bool paused;
 
     /// <summary>
     /// Taps every 0.3 s for 1.5 s (a miss among them), then the hot push.
