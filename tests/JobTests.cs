@@ -134,6 +134,11 @@ public class JobTests : GameTest {
         Assert.Contains(string.Format("goal: Alpine Run | {0}<size=60>.{1:00}sec</size>", (int)record, Mathf.RoundToInt((record - (int)record) * 100)), scene.lines);
         Assert.Equal(string.Format("{0}.<size=48>{1:00} sec</size>", (int)record, (int)((record - (int)record) * 100)), scene.hud.timeText.text);
         Assert.False(System.IO.File.Exists(SaveFile));
+
+        GameData.endTime = GameData.startTime + 12.998f;
+        scene.vrGoal.SetActive(false);
+        scene.vrGoal.SetActive(true);
+        Assert.Equal("13<size=60>.00sec</size>", scene.vrGoal.GetComponent<VRGoalUI>().timeNumText.text);
     }
 
     [Theory]

@@ -11,6 +11,6 @@ public class RenderOrder : MonoBehaviour
 
     void OnEnable()
     {
-        render.sortingOrder = order;
+        if (render != null) render.sortingOrder = order;
     }
 }

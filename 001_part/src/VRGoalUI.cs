@@ -18,9 +18,9 @@ public class VRGoalUI : MonoBehaviour
     {
         trackNameText.text = Localization.Get(GameData.GetCurrentSeasonStatic().fieldName);
 
-        float time = GameData.GetGameRecord();
-        // Hundredths of the time. Example: 12.345 gives 34 or 35 after rounding, shown as
-        // "12.35sec"; 12.999 rounds to 100.
+        // Hundredths of the time, rounded with the whole seconds: 12.345 shows "12.35sec" (or .34),
+        // 12.999 "13.00sec".
+        float time = Mathf.RoundToInt(GameData.GetGameRecord() * 100) / 100f;
         int splitNum = Mathf.RoundToInt((time - (int)time) * 100);
 
         timeNumText.text = string.Format("{0}<size=60>.{1:00}sec</size>", (int)time, splitNum);
