@@ -50,7 +50,7 @@ public class VRPlayHudUI : MonoBehaviour
         for (int i = 0; i < posArray.Length; ++i)
         {
             posArray[i] = Vector3.zero;
-            timeArray[i] = -1f; ;
+            timeArray[i] = -1f;
         }
 
     }
@@ -104,7 +104,7 @@ public class VRPlayHudUI : MonoBehaviour
         float sumDist = 0;
 
         Vector3 posAnchor = Vector3.zero;
-        float dtAnchor = 0; ;
+        float dtAnchor = 0;
         bool isFirst = false;
 
         for (int i = 0; i < posArray.Length; ++i)
@@ -129,7 +129,7 @@ public class VRPlayHudUI : MonoBehaviour
                 isFirst = true;
 
                 posAnchor = posArray[index];
-                dtAnchor = timeArray[index]; ;
+                dtAnchor = timeArray[index];
             }
         }
 
