@@ -58,9 +58,9 @@ public class VRHeadControll : MonoBehaviour
                 // Drifts horAxis back toward zero; if one step would cross zero it lands on zero
                 // instead. Example: horAxis 0.01, speed 1, dt 0.02 gives -0.01, which flips sign,
                 // so it becomes 0.
-                bool backup = GameData.horAxis > 0;
+                bool wasPositive = GameData.horAxis > 0;
                 GameData.horAxis += Time.deltaTime * controlAxisSpeed * (GameData.horAxis < 0 ? 1 : -1);
-                GameData.horAxis = backup != (GameData.horAxis > 0) ? 0 : GameData.horAxis;
+                GameData.horAxis = wasPositive != (GameData.horAxis > 0) ? 0 : GameData.horAxis;
             }
         }
         else if( dir == -1 )

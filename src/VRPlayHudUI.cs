@@ -166,14 +166,14 @@ public class VRPlayHudUI : MonoBehaviour
 
     void BackEvent()
     {
-        GameObject pickedup = GameObjectProvider.Instance.GetObject("inGamePause");
-        if (pickedup.activeSelf)
+        GameObject pauseMenu = GameObjectProvider.Instance.GetObject("inGamePause");
+        if (pauseMenu.activeSelf)
         {
-            GameObjectProvider.Instance.QuitObject(pickedup);
+            GameObjectProvider.Instance.QuitObject(pauseMenu);
         }
         else
         {
-            GameObjectProvider.Instance.StartupObject(pickedup, null);
+            GameObjectProvider.Instance.StartupObject(pauseMenu, null);
         }
 
     }
