@@ -431,7 +431,7 @@ public class SubGameControl : MonoBehaviour {
         if(rate == -1) {
             // Rate -1 is a missed push. It drops the cap by 0.5, clamped to
             // 0.5..startPushMaxSpeed, and that upper bound applies even in auto-push mode.
-            PathMoveControl.Instance.maxSpeed = Mathf.Clamp(PathMoveControl.Instance.maxSpeed + (-0.5f), 0.5f, AppData.Instance.startPushMaxSpeed);
+            PathMoveControl.Instance.maxSpeed = Mathf.Clamp(PathMoveControl.Instance.maxSpeed - 0.5f, 0.5f, AppData.Instance.startPushMaxSpeed);
         } else {
             // Rates 0..2 play a graded sound and raise the cap by 0.07 × rate, so rate 0 adds
             // nothing. For example, 1.0 at rate 2 becomes 1.14, limited by the auto or manual push
@@ -674,7 +674,6 @@ public class SubGameControl : MonoBehaviour {
         PathMoveControl.Instance.acceleration = 0f;
         PathMoveControl.Instance.currentSpeed = 0f;
 
-        int medalColor = GameData.GetMedalColor();
         switch(GameData.selectedGameMode) {
         case DCGameMode.Bobsleigh:
             TrackSpecControl.Instance.BobsleighEndPlayer(GameData.currentPlayerModel, GameData.currentPlayerSubModel, VSControl.Instance.playerRank == 1);
@@ -891,8 +890,7 @@ public class SubGameControl : MonoBehaviour {
             return;
         }
 
-        BucksRewardDlg rewardDlg = PrefabProvider.Instance.InstancePrefab("bucksRewardDlg", null, "UIAnchor").GetComponent<BucksRewardDlg>
-        ();
+        BucksRewardDlg rewardDlg = PrefabProvider.Instance.InstancePrefab("bucksRewardDlg", null, "UIAnchor").GetComponent<BucksRewardDlg>();
         rewardDlg.Init (
                         Localization.Get("goldReward"),
             GameData.GetCurrentSeasonStatic ().firstGoldBucksReward,
@@ -1039,13 +1037,13 @@ public class SubGameControl : MonoBehaviour {
     public void PlayerPassPhaseTriggerChamp() {
         GameObject phaseTimeUI = GameObjectProvider.Instance.GetObject("phaseTime-champ");
 
-        float myTimeRatio = 0f;
+        float targetTime = 0f;
         // The target split is the champion's top time scaled by this corner's ratio, for example
         // 60 s × 0.25 = 15 s. Without a positive top time there is no target: the split counts as
         // ahead and the gap is 0.
         if(GameData.championCupTopTime != null && GameData.championCupTopTime.Count > 0
             && GameData.championCupTopTime[0] > 0f) {
-            myTimeRatio = GameData.championCupTopTime[0] * GameData.GetCurrentSeasonStatic().cornerTimeRatio[GameData.currentPhaseNum];
+            targetTime = GameData.championCupTopTime[0] * GameData.GetCurrentSeasonStatic().cornerTimeRatio[GameData.currentPhaseNum];
         }
 
         if(phaseTimeUI != null) {
@@ -1055,13 +1053,13 @@ public class SubGameControl : MonoBehaviour {
             phaseTimeUI.SetActive( true );
             PhaseTimeUI phaseModule = phaseTimeUI.GetComponent<PhaseTimeUI>();
             int phaseResult;
-            if(myTimeRatio == 0f || nowTime < myTimeRatio) {
+            if(targetTime == 0f || nowTime < targetTime) {
                 phaseResult = 1;
             } else {
                 phaseResult = 0;
             }
 
-            phaseModule.Init(phaseResult, nowTime, myTimeRatio == 0f ? 0f : (nowTime - myTimeRatio));
+            phaseModule.Init(phaseResult, nowTime, targetTime == 0f ? 0f : (nowTime - targetTime));
         }
 
         GameData.currentPhaseNum++;
