@@ -5,9 +5,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// One test a job of the game, run as the start runs it.
+/// One test for each thing the game does, played as the start plays it.
 /// </summary>
-public class JobTests : GameTest {
+public class PlayTests : GameTest {
     [Theory]
     [InlineData(DCGameMode.Bobsleigh, "b-win-1")]
     [InlineData(DCGameMode.Luge, "l-win")]
